@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 
-using Nature.Data;
+using ZENDATO.Data;
 namespace Nature.User
 {
 	/// <summary>
