@@ -43,6 +43,17 @@ namespace ZENDATO.Tests
             return Send(Url, body.ToString());
         }
 
+        /// <summary>
+        /// 表格各行第一列的数字，用逗号连接
+        /// </summary>
+        public string RowIDs()
+        {
+            List<string> ids = new List<string>();
+            foreach (Match m in Regex.Matches(Html, "<tr>\\s*<td>(\\d+)</td>"))
+                ids.Add(m.Groups[1].Value);
+            return string.Join(",", ids.ToArray());
+        }
+
         private string Send(string url, string data)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
