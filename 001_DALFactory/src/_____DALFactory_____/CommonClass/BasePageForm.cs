@@ -82,6 +82,12 @@ namespace ZENDATO.Manager.CommonClass
             if (Btn_SaveContinue != null)
                 Btn_SaveContinue.Attributes.Add("onclick", "return myCheck()");
 
+            // 绑定 保存按钮触发事件
+            if (Btn_Save != null)
+                this.Btn_Save.Click += new System.EventHandler(this.Btn_Save_Click);
+            if (Btn_SaveContinue != null)
+                this.Btn_SaveContinue.Click += new System.EventHandler(this.Btn_SaveContinue_Click);
+
             // 根据不同类型，调整按钮的名称
             if (!Page.IsPostBack)
             {
