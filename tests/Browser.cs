@@ -16,13 +16,22 @@ namespace ZENDATO.Tests
     public class Browser
     {
         public const string Site = "http://localhost:8080/";
-        private CookieContainer cookies = new CookieContainer();
+        public CookieContainer Cookies = new CookieContainer();
         public string Url;
         public string Html;
 
         public string Get(string url)
         {
             return Send(Site + url, null);
+        }
+
+        /// <summary>
+        /// 在登录页面登录
+        /// </summary>
+        public string Logon(string userCode, string passWord)
+        {
+            Get("Login.aspx");
+            return Click("Btn_Logon", "Txt_UserCode", userCode, "Txt_PassWord", passWord);
         }
 
         /// <summary>
@@ -57,7 +66,7 @@ namespace ZENDATO.Tests
         private string Send(string url, string data)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            request.CookieContainer = cookies;
+            request.CookieContainer = Cookies;
             if (data != null)
             {
                 request.Method = "POST";

@@ -11,6 +11,11 @@ namespace ZENDATO.Tests
         private Browser browser = new Browser();
         private DataAccessLibrary dal = DALFactory.CreateDAL();
 
+        public CommonPageTest()
+        {
+            browser.Logon("admin", "admin123");
+        }
+
         [Fact]
         public void DataListSearchesAndPages()
         {

@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using ZENDATO.Data;
+using Nature.User;
 
 /// <summary>
 ///BasePower 基础权限控制基类 
@@ -47,9 +48,20 @@ namespace ZENDATO.Manager.CommonClass
 
         /// <summary>
         /// 权限控制
+        /// 未登录用户跳转至登陆页面，没有本模块权限的用户提示后结束
         /// </summary>
         public void CheckPower()
         {
+            UserManage userManage = new UserManage();
+            userManage.DAL = dal;
+            BaseUserInfo userInfo = userManage.UserInfo;
+            if (userInfo == null)
+                Response.Redirect("~/Login.aspx?ReturnUrl=" + Server.UrlEncode(Request.RawUrl));
+            else if (Array.IndexOf(userInfo.FunctionIDs.Split(','), Request.QueryString["fid"]) < 0)
+            {
+                Response.Write("您没有使用本模块的权限！");
+                Response.End();
+            }
         }
 
         /// <summary>
