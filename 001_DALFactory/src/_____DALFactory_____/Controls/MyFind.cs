@@ -26,12 +26,11 @@ namespace ZENDATO.Controls
         /// </summary>
         public int SetTDColumns = 4;
 
-        private string[] columns;
         private List<TextBox> boxes = new List<TextBox>();
 
         protected override void CreateChildControls()
         {
-            columns = DAL.ExecuteString("select FindColumns from Manage_Function_Info where FunctionID = " + FunctionID).Split(',');
+            string[] columns = DAL.ExecuteString("select FindColumns from Manage_Function_Info where FunctionID = " + FunctionID).Split(',');
             Table table = new Table();
             TableRow row = null;
             for (int i = 0; i < columns.Length; i++)
@@ -59,11 +58,11 @@ namespace ZENDATO.Controls
         {
             EnsureChildControls();
             string where = "";
-            for (int i = 0; i < columns.Length; i++)
+            foreach (TextBox box in boxes)
             {
-                string value = boxes[i].Text.Trim().Replace("'", "''");
+                string value = box.Text.Trim().Replace("'", "''");
                 if (value.Length > 0)
-                    where += (where.Length > 0 ? " and " : "") + columns[i] + " like '%" + value + "%'";
+                    where += (where.Length > 0 ? " and " : "") + box.ID.Substring(4) + " like '%" + value + "%'";
             }
             return where;
         }
