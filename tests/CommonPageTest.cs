@@ -21,7 +21,7 @@ namespace ZENDATO.Tests
         {
             Assert.Contains("模块参数不正确！", browser.Get("Manage2/CommonPage/DataList1.aspx?fid=abc"));
 
-            dal.ExecuteNonQuery("insert into News_NewsInfo (Title, Content) select '列表''甲', if(seq = 12, '丙', '乙') from seq_1_to_12");
+            dal.ExecuteNonQuery("insert into News_NewsInfo (Title, Content) select '列表''甲', if(seq = 12, 'C:\\\\丙', '乙') from seq_1_to_12");
             string html = browser.Get("Manage2/CommonPage/DataList1.aspx?fid=1");
             Assert.Contains("<span id=\"Lbl_Title\">新闻列表</span>", html);
             Assert.Equal("1,2,3,4,5,6,7,8,9,10", browser.RowIDs());
@@ -29,6 +29,7 @@ namespace ZENDATO.Tests
             Assert.Contains("共11条记录 第1/2页", browser.Click("Btn_Search", "myFind$Txt_Title", "列表'甲", "myFind$Txt_Content", "乙"));
             Assert.Contains("共11条记录 第2/2页", browser.Click(null, "__EVENTTARGET", "myPager", "__EVENTARGUMENT", "2"));
             Assert.Equal(1, browser.RowIDs().Split(',').Length);
+            Assert.Contains("共1条记录 第1/1页", browser.Click("Btn_Search", "myFind$Txt_Title", "", "myFind$Txt_Content", @"C:\"));
         }
 
         [Fact]

@@ -28,13 +28,13 @@ namespace ZENDATO.Tests
         [Fact]
         public void SearchKeptWhilePagingAndDeleteGoesBack()
         {
-            dal.ExecuteNonQuery("insert into News_NewsInfo (Title, Hits) select '删除后', seq from seq_1_to_5");
+            dal.ExecuteNonQuery("insert into News_NewsInfo (Title, Hits) select '删除后\\\\', seq from seq_1_to_5");
             browser.Get("Test/QuickPager.aspx");
-            Assert.Contains("共5条记录 第1/2页", browser.Click("Btn_Search", "Txt_Title", "删除后"));
+            Assert.Contains("共5条记录 第1/2页", browser.Click("Btn_Search", "Txt_Title", @"删除后\"));
             Assert.Contains("第2/2页", browser.Click(null, "__EVENTTARGET", "Pager1", "__EVENTARGUMENT", "2"));
             Assert.Equal(1, browser.RowIDs().Split(',').Length);
 
-            dal.ExecuteNonQuery("delete from News_NewsInfo where Title = '删除后' and Hits = 5");
+            dal.ExecuteNonQuery("delete from News_NewsInfo where Title like '删除后%' and Hits = 5");
             Assert.Contains("共4条记录 第1/1页", browser.Click("Btn_Del"));
             Assert.Equal(4, browser.RowIDs().Split(',').Length);
         }

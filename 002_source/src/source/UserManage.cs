@@ -1,5 +1,7 @@
 using System;
+using System.Text;
 using System.Web;
+using System.Web.Security;
 
 using ZENDATO.Data;
 namespace Nature.User
@@ -57,8 +59,15 @@ namespace Nature.User
 			{
 				if(HttpContext.Current.Request.Cookies["sysUserID"]!=null)
 				{
-					string sysUserID = HttpContext.Current.Request.Cookies["sysUserID"].Value;
-					return sysUserID;
+					// Cookie 中是用机器密钥加密并签名的用户ID，被改动过的返回 null
+					try
+					{
+						return Encoding.UTF8.GetString(MachineKey.Unprotect(Convert.FromBase64String(HttpContext.Current.Request.Cookies["sysUserID"].Value), "sysUserID"));
+					}
+					catch
+					{
+						return null;
+					}
 				}
 				else
 				{
@@ -67,7 +76,7 @@ namespace Nature.User
 			}
 			set
 			{
-				HttpContext.Current.Response.Cookies["sysUserID"].Value=value;
+				HttpContext.Current.Response.Cookies["sysUserID"].Value=Convert.ToBase64String(MachineKey.Protect(Encoding.UTF8.GetBytes(value), "sysUserID"));
 			}
 		}
 
@@ -76,10 +85,14 @@ namespace Nature.User
 		/// </summary>
 		public string Logon(string UserCode,string PassWord)
 		{
-			UserCode = UserCode.Trim(new char[]{' '}).Replace("'","''");
-			string safePassWord = PassWord==null ? null : PassWord.Replace("'","''");
-			string cmdText = "select UserID from Person_User_Info where UserCode = '"+UserCode+"' and UserPassword='"+safePassWord+"'";
+			UserCode = UserCode.Trim(new char[]{' '});
+			string safePassWord = PassWord==null ? "" : PassWord;
+			DAL.ParameterManager.ClearParameter();
+			DAL.ParameterManager.AddNewInParameter<string>("@UserCode",UserCode);
+			DAL.ParameterManager.AddNewInParameter<string>("@UserPassword",safePassWord);
+			string cmdText = "select UserID from Person_User_Info where UserCode = @UserCode and UserPassword = @UserPassword";
 			string userID = DAL.ExecuteString(cmdText);
+			DAL.ParameterManager.ClearParameter();
 			if(userID == null)
 			{
 				return null;
@@ -140,7 +153,7 @@ namespace Nature.User
 			{
 				cmdText="select FunctionIDs from Role_Role where RoleID = "+RoleID;
 				funid = DAL.ExecuteString(cmdText);
-				if(funid.Length>0)
+				if(funid!=null && funid.Length>0)
 					FunctionIDs=FunctionIDs+funid+",";
 			}
 			FunctionIDs = FunctionIDs.TrimEnd(new char[]{','});

@@ -60,7 +60,8 @@ namespace ZENDATO.Controls
             string where = "";
             foreach (TextBox box in boxes)
             {
-                string value = box.Text.Trim().Replace("'", "''");
+                // 反斜杠在 MariaDB 的字符串和 like 中都是转义符，一个写成四个
+                string value = box.Text.Trim().Replace("\\", "\\\\\\\\").Replace("'", "''");
                 if (value.Length > 0)
                     where += (where.Length > 0 ? " and " : "") + box.ID.Substring(4) + " like '%" + value + "%'";
             }

@@ -5,7 +5,7 @@ using Nature.User;
 namespace ZENDATO.Manage
 {
     /// <summary>
-    /// 用户登录页面，登录后返回 ReturnUrl
+    /// 用户登录页面，登录后返回本站的 ReturnUrl
     /// </summary>
     public class Login : System.Web.UI.Page
     {
@@ -18,10 +18,11 @@ namespace ZENDATO.Manage
         protected void Btn_Logon_Click(object sender, EventArgs e)
         {
             UserManage userManage = new UserManage();
+            string returnUrl = Request.QueryString["ReturnUrl"];
             if (userManage.Logon(Txt_UserCode.Text, Txt_PassWord.Text) == null)
                 Lbl_Message.Text = "用户名或密码不正确！";
-            else if (Request.QueryString["ReturnUrl"] != null)
-                Response.Redirect(Request.QueryString["ReturnUrl"]);
+            else if (returnUrl != null && returnUrl.StartsWith("/") && !returnUrl.StartsWith("//") && !returnUrl.StartsWith("/\\"))
+                Response.Redirect(returnUrl);
             else
                 Lbl_Message.Text = userManage.UserInfo.PersonName + "，您已登录。";
         }

@@ -144,7 +144,7 @@ public class pager : System.Web.UI.Page
         s2 = this.Txt_Title.TextTrimNone;
         if (s2.Length > 0)
             {
-                s2 = s2.Replace("'", "''");
+                s2 = s2.Replace("\\", "\\\\\\\\").Replace("'", "''");
                 if (Query.Length == 0)
                     Query = " title like '%" + s2 + "%'";               
             else
