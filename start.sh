@@ -1,7 +1,7 @@
 #!/bin/bash
 # 启动网站：MariaDB（代替 SQL Server），生成，nginx + fastcgi-mono-server4（代替 IIS），http://localhost:8080/
 cd "$(dirname "$0")"
-SITE=$PWD/001_DALFactory/src/_____DALFactory_____/ItCardSysAdminTest
+SITE=$PWD/ZENDATO/ItCardSysAdminTest
 mariadb -e "select 1" > /dev/null 2>&1 || service mariadb start || exit 1
 if ! mariadb -e "use ZENDATO" 2> /dev/null; then
     mariadb -e "create database ZENDATO character set utf8mb4" && mariadb ZENDATO < "$SITE/App_Data/ZENDATO.sql" || exit 1
