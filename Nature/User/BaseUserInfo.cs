@@ -65,7 +65,6 @@ namespace Nature.User
 
 		public string GetUserButtonID(string functionID)
 		{
-			string Roles="";
 			return ""; 
 		}
 		#endregion

@@ -29,7 +29,7 @@ namespace Nature.User
 			{
 				if(HttpContext.Current.Session["sysUserInfo"]!=null)
 				{
-					BaseUserInfo oldUserInfo = (BaseUserInfo) HttpContext.Current.Session["sysUserInfo"] as BaseUserInfo;
+					BaseUserInfo oldUserInfo = (BaseUserInfo) HttpContext.Current.Session["sysUserInfo"];
 					string version = DAL.ExecuteString("select Version from Role_RoleVersion");
 					if(version!=oldUserInfo.RoleVersion)
 						LoadUserFunction(oldUserInfo);
@@ -44,7 +44,7 @@ namespace Nature.User
 					if(!long.TryParse(userID, out numericUserID))
 						return null;
 					
-					return CreateUserInfoFormDataBase(userID);
+					return CreateUserInfoFromDataBase(userID);
 				}
 			}
 			set
@@ -99,7 +99,7 @@ namespace Nature.User
 			}
 			else
 			{
-				UserInfo = CreateUserInfoFormDataBase(userID);				
+				UserInfo = CreateUserInfoFromDataBase(userID);				
 				return UserInfo.UserID;
 			}
 			
@@ -110,7 +110,7 @@ namespace Nature.User
 		/// </summary>
 		/// <param name="userID">用户ID</param>
 		/// <returns>用户ID，姓名及所属机构</returns>
-		private BaseUserInfo CreateUserInfoFormDataBase(string userID)
+		private BaseUserInfo CreateUserInfoFromDataBase(string userID)
 		{
 			BaseUserInfo userInfo = new BaseUserInfo();
 			userInfo.UserID = userID;
