@@ -21,7 +21,6 @@ public class pager : System.Web.UI.Page
     protected System.Web.UI.WebControls.Button Btn_Mod;
     protected System.Web.UI.WebControls.Button Btn_Del;
 
-    DateTime dt;
     // 记录起始时间
     int startTick;
     protected override void OnInit(EventArgs e)
@@ -121,9 +120,9 @@ public class pager : System.Web.UI.Page
     /// <param name="e"></param>
     protected void Pager1_GridBinded(object sender, ZENDATO.Controls.Pager.PageArgs e)
     {
-        int i = System.Environment.TickCount - startTick;
+        int elapsed = System.Environment.TickCount - startTick;
         Response.Write("绑定后，用时：");
-        Response.Write(i.ToString());
+        Response.Write(elapsed.ToString());
         Response.Write("毫秒<BR>使用的SQL语句：");
         Response.Write(Pager1.PagerSQL.GetSQLByPageIndex(Pager1.PageIndex));
     }
@@ -139,16 +138,14 @@ public class pager : System.Web.UI.Page
     protected void Btn_Search_Click(object sender, EventArgs e)
     {
         string Query = "";
-        string s2 = "";
-
-        s2 = this.Txt_Title.TextTrimNone;
-        if (s2.Length > 0)
+        string title = this.Txt_Title.TextTrimNone;
+        if (title.Length > 0)
             {
-                s2 = s2.Replace("\\", "\\\\\\\\").Replace("'", "''");
+                title = title.Replace("\\", "\\\\\\\\").Replace("'", "''");
                 if (Query.Length == 0)
-                    Query = " title like '%" + s2 + "%'";               
+                    Query = " title like '%" + title + "%'";               
             else
-                Query = Query +" and title like '%" + s2 + "%'";
+                Query = Query +" and title like '%" + title + "%'";
             }
 
         // 设定查询条件

@@ -66,16 +66,16 @@ public class Pager_SQL : System.Web.UI.Page
         Response.Write("检查生成的SQL语句：" + PagerSQL.GetSQLByPageIndex(2) + "<BR>");
 
         // 记录循环10000次用的时间
-        int dt = System.Environment.TickCount;
+        int startTick = System.Environment.TickCount;
         for (int ii = 0; ii < 10000 ; ii++)
         {
             PagerSQL.CreateSQL();
         }
-        int i = System.Environment.TickCount - dt;
+        int elapsed = System.Environment.TickCount - startTick;
 
         // 把循环10000次用的时间给客户看一下
         Response.Write("循环10000次用时：");
-        Response.Write(i.ToString());
+        Response.Write(elapsed.ToString());
         Response.Write("毫秒<BR>");
 
 
@@ -90,7 +90,7 @@ public class Pager_SQL : System.Web.UI.Page
         DataAccessLibrary dal = DALFactory.CreateDAL();
 
         // 记录循环1000次用的时间
-        int dt = System.Environment.TickCount;
+        int startTick = System.Environment.TickCount;
         for (int ii = 0; ii < 1000; ii++)
         {
             // 第二个页面
@@ -98,7 +98,7 @@ public class Pager_SQL : System.Web.UI.Page
             PagerSQL.CreateSQL();
             dal.ExecuteFillDataTable(PagerSQL.GetSQLByPageIndex(2));
         }
-        int i = System.Environment.TickCount - dt;
+        int elapsed = System.Environment.TickCount - startTick;
 
 
         GV.DataSource = dal.ExecuteFillDataTable(PagerSQL.GetSQLByPageIndex(2));
@@ -107,7 +107,7 @@ public class Pager_SQL : System.Web.UI.Page
 
         // 把循环1000次用的时间给客户看一下
         Response.Write("循环1000次用时：");
-        Response.Write(i.ToString());
+        Response.Write(elapsed.ToString());
         Response.Write("毫秒<BR>使用的SQL语句：");
         Response.Write(PagerSQL.GetSQLByPageIndex(2));
 
@@ -118,32 +118,32 @@ public class Pager_SQL : System.Web.UI.Page
         DataAccessLibrary dal = DALFactory.CreateDAL();
 
         // 记录循环1000次用的时间
-        int dt = System.Environment.TickCount;
+        int startTick = System.Environment.TickCount;
         for (int ii = 0; ii < 1000; ii++)
         {
             dal.ExecuteFillDataTable("Proc_PagerSQLTopTest");
             
         }
-        int i = System.Environment.TickCount - dt;
+        int elapsed = System.Environment.TickCount - startTick;
 
         // 把循环1000次用的时间给客户看一下
         Response.Write("提取数据，用时：");
-        Response.Write(i.ToString());
+        Response.Write(elapsed.ToString());
         Response.Write("毫秒<BR>使用的SQL语句：");
 
 
         GV.DataSource = dal.ExecuteFillDataTable("Proc_PagerSQLTopTest");
 
-        dt = System.Environment.TickCount;
+        startTick = System.Environment.TickCount;
         for (int ii = 0; ii < 1000; ii++)
         {
             GV.DataBind();
         }
-        i = System.Environment.TickCount - dt;
+        elapsed = System.Environment.TickCount - startTick;
 
         // 把循环1000次用的时间给客户看一下
         Response.Write("<BR>显示数据，用时：");
-        Response.Write(i.ToString());
+        Response.Write(elapsed.ToString());
         Response.Write("毫秒<BR>使用的SQL语句：");
 
 

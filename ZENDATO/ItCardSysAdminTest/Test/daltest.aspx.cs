@@ -4,7 +4,6 @@ namespace ZENDATO.Manage.Test
     using ZENDATO.Data;
     using System;
     using System.Data;
-    using System.Runtime.CompilerServices;
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
